@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using ZendaRa;
-using static ZendaRa.LTLocalization;
 
 /// <summary>
 /// 开始场景界面
@@ -34,7 +33,7 @@ public class StartSceneView : MonoBehaviour
         // The bar follows the framework's progress in Update until loading ends.
         loadOver = false;
         //初始化多语言
-        switch (LanguageType)
+        switch (LTLocalization.LanguageType)
         {
             case LanguageType.CN:
                 logo_CHN.SetActive(true);
