@@ -46,8 +46,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true;
 
-        public GameObject() : this("New Game Object") { }
-
         /// <summary>A new object is a root of the active scene.</summary>
         public GameObject(string name) : this(name, true) { }
 
