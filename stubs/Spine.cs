@@ -6,14 +6,12 @@ namespace Spine
 {
     public class Animation
     {
-        public string name;
         public float duration;
     }
 
     public class TrackEntry
     {
         public Animation animation;
-        public bool loop;
         public float trackTime;
     }
 
@@ -23,9 +21,9 @@ namespace Spine
 
         public TrackEntry GetCurrent(int trackIndex) { return trackIndex == 0 ? current : null; }
 
-        internal void SetAnimation(string name, bool loop, float duration)
+        internal void SetAnimation(float duration)
         {
-            current = new TrackEntry { animation = new Animation { name = name, duration = duration }, loop = loop };
+            current = new TrackEntry { animation = new Animation { duration = duration } };
         }
 
         internal void Update(float delta)
@@ -47,14 +45,14 @@ namespace Spine.Unity
 
         public Spine.AnimationState state { get; } = new Spine.AnimationState();
 
-        /// <summary>Setting it starts that clip on track 0 with the current loop flag.</summary>
+        /// <summary>Setting it starts that clip on track 0.</summary>
         public string AnimationName
         {
             get { return animationName; }
             set
             {
                 animationName = value;
-                state.SetAnimation(value, loop, clipDuration);
+                state.SetAnimation(clipDuration);
             }
         }
 

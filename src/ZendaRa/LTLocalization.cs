@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace ZendaRa
@@ -41,9 +42,7 @@ namespace ZendaRa
 
         public static void Load()
         {
-            texts = new Dictionary<string, LocalizedText>();
-            foreach (var text in JsonUtility.FromJson<LocalizedTextTable>(Resources.Load<TextAsset>("Data/Localization").text).texts)
-                texts.Add(text.key, text);
+            texts = JsonUtility.FromJson<LocalizedTextTable>(Resources.Load<TextAsset>("Data/Localization").text).texts.ToDictionary(text => text.key);
         }
 
         public static string GetText(string key)

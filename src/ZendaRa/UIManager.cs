@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace ZendaRa
@@ -35,11 +36,7 @@ namespace ZendaRa
         public UIType GetUIType(string name)
         {
             if (uiTypes == null)
-            {
-                uiTypes = new Dictionary<string, UIType>();
-                foreach (var uiType in JsonUtility.FromJson<UIRegistry>(Resources.Load<TextAsset>("Data/UIRegistry").text).uiTypes)
-                    uiTypes.Add(uiType.Name, uiType);
-            }
+                uiTypes = JsonUtility.FromJson<UIRegistry>(Resources.Load<TextAsset>("Data/UIRegistry").text).uiTypes.ToDictionary(uiType => uiType.Name);
             return uiTypes[name];
         }
 

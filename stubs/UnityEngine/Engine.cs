@@ -56,12 +56,12 @@ namespace UnityEngine
             foreach (var call in invokes.Where(c => Time.time >= c.at - Epsilon).ToList())
             {
                 invokes.Remove(call);
-                if (!call.owner.destroyed) Send(call.owner, call.method);
+                Send(call.owner, call.method);
             }
             foreach (var routine in routines.ToList())
             {
                 if (!routines.Contains(routine) || routine.steppedFrame == frameCount) continue;
-                if (routine.owner.destroyed || !IsLive(routine.owner.gameObject)) routines.Remove(routine);
+                if (!IsLive(routine.owner.gameObject)) routines.Remove(routine);
                 else if (Ready(routine)) Step(routine);
             }
             var destroyNow = pendingDestroy.ToList();
@@ -284,11 +284,7 @@ namespace UnityEngine
             if (source.transform is RectTransform) copy.UseRectTransform();
             map[source] = copy;
             map[source.transform] = copy.transform;
-            if (parent != null)
-            {
-                copy.transform.parentTransform = parent;
-                parent.children.Add(copy.transform);
-            }
+            if (parent != null) copy.transform.SetParent(parent, false);
             foreach (var c in source.components.Where(c => !(c is Transform)))
                 map[c] = copy.Attach((Component)Activator.CreateInstance(c.GetType(), true));
             foreach (var child in source.transform.children) CloneTree(child.gameObject, copy.transform, map);

@@ -69,8 +69,7 @@ namespace UnityEngine
                 if (child == null)
                 {
                     child = new GameObject(part, false).transform;
-                    child.parentTransform = parent;
-                    parent.children.Add(child);
+                    child.SetParent(parent, false);
                 }
                 parent = child;
             }
@@ -91,8 +90,9 @@ namespace UnityEngine
         static void Set(Component component, string key, string value)
         {
             var field = component.GetType().GetField(key, BindingFlags.Public | BindingFlags.Instance);
+            var property = field == null ? component.GetType().GetProperty(key) : null;
             if (field != null) field.SetValue(component, Convert(value, field.FieldType));
-            else component.GetType().GetProperty(key).SetValue(component, Convert(value, component.GetType().GetProperty(key).PropertyType));
+            else property.SetValue(component, Convert(value, property.PropertyType));
         }
 
         /// <summary>Numbers, bools, strings, enums, vectors and colours as "x,y[,z[,w]]", sprite names,

@@ -76,7 +76,6 @@ namespace ZendaRa.StrategyGameKit
         public Attacks_Mx100 Attacks { get; private set; }
 
         private AI ai;
-        private AnimationState animationState = AnimationState.IDLE0;
         private AnimationEventArgs animationEventArgs = new AnimationEventArgs(AnimationState.IDLE0, AnimationState.IDLE0);
 
         void Awake()
@@ -101,8 +100,7 @@ namespace ZendaRa.StrategyGameKit
         /// </summary>
         public void SetAnimationState(AnimationState state)
         {
-            animationEventArgs.UpdateAnimationEventArgs(state, animationState);
-            animationState = state;
+            animationEventArgs.UpdateAnimationEventArgs(state, animationEventArgs.State);
             if (ChangeAnimationState != null) ChangeAnimationState(this, animationEventArgs);
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace ZendaRa.StrategyGameKit
@@ -118,15 +119,9 @@ namespace ZendaRa.StrategyGameKit
         public static void Load()
         {
             var data = JsonUtility.FromJson<StrategyGameData>(Resources.Load<TextAsset>("Data/GameData").text);
-            data.stageDataConfig.stageDataDictionary = new Dictionary<string, StageData>();
-            foreach (var stage in data.stageDataConfig.stageDataList)
-                data.stageDataConfig.stageDataDictionary.Add(stage.id, stage);
-            data.characterDataConfig.characterDataDictionary = new Dictionary<string, CharacterData>();
-            foreach (var character in data.characterDataConfig.characterDataList)
-                data.characterDataConfig.characterDataDictionary.Add(character.Id, character);
-            data.characterGrowDataConfig.characterGrowDataDictionary = new Dictionary<string, CharacterGrowData>();
-            foreach (var grow in data.characterGrowDataConfig.characterGrowDataList)
-                data.characterGrowDataConfig.characterGrowDataDictionary.Add(grow.id, grow);
+            data.stageDataConfig.stageDataDictionary = data.stageDataConfig.stageDataList.ToDictionary(stage => stage.id);
+            data.characterDataConfig.characterDataDictionary = data.characterDataConfig.characterDataList.ToDictionary(character => character.Id);
+            data.characterGrowDataConfig.characterGrowDataDictionary = data.characterGrowDataConfig.characterGrowDataList.ToDictionary(grow => grow.id);
             Instance = data;
         }
     }
