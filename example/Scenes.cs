@@ -21,7 +21,8 @@ public static class Scenes
         var progress = Child(Child(screen, "ProgressBG"), "Progress").AddComponent<Image>();
         progress.sprite = new Sprite { name = "progress" };
         progress.fillAmount = 0;
-        Child(screen, "Text").AddComponent<Text>();
+        // The status text stays hidden until loading ends.
+        Child(screen, "Text").AddComponent<Text>().gameObject.SetActive(false);
         root.AddComponent<StartSceneView>();
         return root;
     }

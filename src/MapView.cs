@@ -8,7 +8,7 @@ using ZendaRa.StrategyGameKit;
 public class MapView : BaseView
 {
     public static MapView Instance;
-    Color originalColor;
+    Color originalColor = Color.white;
 
 	/// <summary>
 	/// This is the dim tint for stages not yet reachable. About 90/255 per channel.
@@ -580,9 +580,8 @@ public class MapView : BaseView
 			case "11003":
 				if (name == map1Collider.name)
 				{
-					// originalColor is the value saved by the last press in Update. It may hold
-					// the color of another stage, or the default color when there has been no
-					// press yet.
+					// originalColor is the untinted color saved by the last press in Update, or
+					// white when there has been no press yet.
 					map1Image.color = originalColor;
 					int index = map1Collider.GetComponent<MapChoose>().mapIndex;
 					Singleton<ContextManager>.Instance.Push(new LevelInfoContext(stageDataList[index].id));

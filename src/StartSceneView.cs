@@ -73,6 +73,7 @@ public class StartSceneView : MonoBehaviour
                 {
                     // On timeout no click handler is added, so the player cannot continue from
                     // this screen.
+                    text.gameObject.SetActive(true);
                     text.text = "Request timeout";
                 }
                 break;

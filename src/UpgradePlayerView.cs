@@ -88,7 +88,7 @@ public class UpgradePlayerView : BaseView
 
     /// <summary>
     /// A negative cost in the next grow row hides that payment option's whole container. The button
-    /// list spacing is then reset from which of the three buttons are active.
+    /// list spacing is then reset from which of the three containers are active.
     /// </summary>
     void CheckButton()
     {
@@ -118,9 +118,9 @@ public class UpgradePlayerView : BaseView
         }
 
 
-        var diamondActive = btn_diamondUpgrade.gameObject.activeSelf;
-        var coinActive = btn_coinUpgrade.gameObject.activeSelf;
-        var adsActive = btn_videoUpgrade.gameObject.activeSelf;
+        var diamondActive = btn_diamondUpgrade.transform.parent.gameObject.activeSelf;
+        var coinActive = btn_coinUpgrade.transform.parent.gameObject.activeSelf;
+        var adsActive = btn_videoUpgrade.transform.parent.gameObject.activeSelf;
         hlg.spacing = 0;
         if(diamondActive==coinActive && adsActive==false)
         {

@@ -46,6 +46,9 @@ public class CharacterTests : GameTest
         Assert.All(skeletons, s => Assert.True(s.AnimationName == "MOBILE0" && s.loop));
         hero.SetAnimationState(AnimationState.HIT);
         Assert.All(skeletons, s => Assert.True(s.AnimationName == "HIT" && !s.loop));
+
+        var args = new AnimationEventArgs(AnimationState.IDLE1, AnimationState.HIT);
+        Assert.Equal((true, AnimationState.HIT), (args.Loop, args.PreviousState));
     }
 
     [Theory]
@@ -110,6 +113,11 @@ public class CharacterTests : GameTest
         Assert.Equal(new[] { 1f, 0.1f }, new[] { skeletons[0].timeScale, skeletons[1].timeScale });
         Frames(4, 0.02f);
         Assert.Equal(new[] { 1f, 1f }, new[] { skeletons[0].timeScale, skeletons[1].timeScale });
+
+        bridge.AnimationStuck(1);
+        bridge.Pause();
+        Frames(8, 0.02f);
+        Assert.Equal(new[] { 0f, 0f }, new[] { skeletons[0].timeScale, skeletons[1].timeScale });
     }
 
     [Fact]

@@ -159,13 +159,14 @@ public class MapTests : GameTest
     [InlineData("17003", "map3", "1010")]
     public void AGuideStepOpensTheStageItNames(string guideId, string stage, string stageId)
     {
-        OpenMap();
+        var view = OpenMap();
         new GameObject("Guide").AddComponent<GuideView_>();
         var events = Singleton<XJEventManager>.Instance;
         events.DispatchEvent(XJEventType.GUIDE_EVENT_BLOCK, this, new GuideEvent("12003", stage));
         Assert.IsType<MapContext>(Contexts.PeekOrNull());
         events.DispatchEvent(XJEventType.GUIDE_EVENT_BLOCK, this, new GuideEvent(guideId, stage));
         Assert.Equal(stageId, OpenedStage());
+        Assert.Equal(Color.white, Find<Image>(Map(view, 2), "Button_" + stage.Substring(3)).color);
     }
 
     [Fact]

@@ -46,9 +46,10 @@ public class StartSceneTests : GameTest
         Application.internetReachability = NetworkReachability.NotReachable;
         Start();
         Frames(99, 0.1f);
-        Assert.Equal("", Part<Text>("Text").text);
+        Assert.False(Part<Text>("Text").gameObject.activeSelf);
         Frames(5, 0.1f);
         Assert.Equal("Request timeout", Part<Text>("Text").text);
+        Assert.True(Part<Text>("Text").gameObject.activeSelf);
 
         Engine.Click(Find<Button>(startScene.transform, "StartSceneView"));
         Engine.Frame();

@@ -23,7 +23,8 @@ namespace ZendaRa.StrategyGameKit
 
         /// <summary>
         /// Hit-stop. On each pass, each skeleton in turn runs at 0.1 speed for 0.06 s, then at full
-        /// speed for 0.02 s. Count 2 with 3 skeletons takes 2 * 3 * 0.08 = 0.48 s.
+        /// speed for 0.02 s; a paused character stays at 0. Count 2 with 3 skeletons takes
+        /// 2 * 3 * 0.08 = 0.48 s.
         /// </summary>
         IEnumerator Stuck(int count)
         {
@@ -31,9 +32,9 @@ namespace ZendaRa.StrategyGameKit
             {
                 for (int j = 0; j < skeletonAnimation.Length; j++)
                 {
-                    skeletonAnimation[j].timeScale = 0.1f;
+                    skeletonAnimation[j].timeScale = isPause ? 0 : 0.1f;
                     yield return Yielders.GetWaitForSeconds(0.06f);
-                    skeletonAnimation[j].timeScale = 1;
+                    skeletonAnimation[j].timeScale = isPause ? 0 : 1;
                     yield return Yielders.GetWaitForSeconds(0.02f);
                 }
             }
@@ -49,12 +50,17 @@ namespace ZendaRa.StrategyGameKit
         }
 
         /// <summary>
-        /// Cancels pending hit-stop, attack-end, knock-up and death-wait coroutines. A
-        /// RecycleCadaver already scheduled through Invoke still runs.
+        /// Cancels pending hit-stop, attack-end, knock-up and death-wait coroutines, and takes a
+        /// slowed skeleton back to its speed. A RecycleCadaver already scheduled through Invoke
+        /// still runs.
         /// </summary>
         public void StopAllCoroutine()
         {
             StopAllCoroutines();
+            for (int i = 0; i < skeletonAnimation.Length; i++)
+            {
+                skeletonAnimation[i].timeScale = isPause ? 0 : 1;
+            }
         }
         
         public void UnPause()
@@ -165,7 +171,7 @@ namespace ZendaRa.StrategyGameKit
     {
         public AnimationEventArgs(AnimationState state, AnimationState previousState)
         {
-            State = state;
+            UpdateAnimationEventArgs(state, previousState);
         }
 
         public AnimationState State { get; protected set; }
