@@ -46,6 +46,7 @@ public class StartSceneTests : GameTest
         Application.internetReachability = NetworkReachability.NotReachable;
         Start();
         Frames(99, 0.1f);
+        Assert.Equal("", Part<Text>("Text").text);
         Assert.False(Part<Text>("Text").gameObject.activeSelf);
         Frames(5, 0.1f);
         Assert.Equal("Request timeout", Part<Text>("Text").text);
